@@ -137,7 +137,7 @@ namespace wsprlinux
                 tband = "2190";
             // The same call is sent as both transmitter and reporter, so the page holds spots in
             // both directions.
-            String tmpurl = "http://wsprnet.org/olddb?mode=html&band=" + tband + "&limit=" + spotnumber + "&findcall=" + call + "&findreporter=" + call + "&sort=date";
+            String tmpurl = info.wsprneturl + "/olddb?mode=html&band=" + tband + "&limit=" + spotnumber + "&findcall=" + call + "&findreporter=" + call + "&sort=date";
 
             try
             {
@@ -146,11 +146,11 @@ namespace wsprlinux
                 StreamReader stReader = new StreamReader(strm, Encoding.UTF8, true);
                 String str = stReader.ReadToEnd();
                 // Everything before the first data row is dropped. A page without one counts as a
-                // failed poll.
+                // failed poll. A row marker is appended so that the last row is closed too.
                 int start = str.IndexOf("<tr id=\"evenrow\"><td align=left>&nbsp;", 0);
                 if (start == -1)
                     return false;
-                str = str.Substring(start);
+                str = str.Substring(start) + "<tr id=\"evenrow\"><";
                 // Splitting on &nbsp; leaves cell texts and markup pieces. A piece containing
                 // row"">< marks a row boundary.
                 string[] ar = str.Split(new string[] { "&nbsp;" }, StringSplitOptions.RemoveEmptyEntries);
@@ -470,7 +470,7 @@ namespace wsprlinux
         public string GetTitle()
         {
             string text = "Date Time".PadRight(19) + "  " + info.mycall.PadRight(10) + "dBm".PadLeft(5) + "QRG".PadLeft(12) + "Distance".PadLeft(9)
-                + "      " + info.friendcallsign.PadRight(12) + "dBm".PadLeft(5) + "QRG".PadLeft(11) + "Distance".PadLeft(9);
+                + "      " + info.friendcallsign.PadRight(12) + "dBm".PadLeft(5) + "QRG".PadLeft(13) + "Distance".PadLeft(9);
             return text;
         }
 

@@ -103,6 +103,10 @@ namespace wsprlinux
         public static bool modemportopen = false;
         public static string SerialPortname = "/dev/ttyUSB0";
         /// <summary>
+        /// Base address of the spot database; the environment variable WSPRNET_URL overrides it.
+        /// </summary>
+        public static string wsprneturl = Environment.GetEnvironmentVariable("WSPRNET_URL") ?? "http://wsprnet.org";
+        /// <summary>
         /// Guards the web thread's spot lists while readers copy them.
         /// </summary>
         public static Object listlock = new Object();
