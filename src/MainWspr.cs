@@ -110,8 +110,11 @@ namespace wsprlinux
                 // True during second 52 of every odd UTC minute, or when a refresh was requested.
                 if (update == true || (nowtime.Minute % 2 == 1 && nowtime.Second == 52))
                 {
-                    rxlist.Clear();
-                    txlist.Clear();
+                    lock (info.listlock)
+                    {
+                        rxlist.Clear();
+                        txlist.Clear();
+                    }
                     pollWspr(info.mycall, maxlines);
                     pollWspr(info.friendcallsign, maxlines);
                     sortLists();
@@ -296,8 +299,11 @@ namespace wsprlinux
 
         void sortLists()
         {
-            rxlist.Sort();
-            txlist.Sort();
+            lock (info.listlock)
+            {
+                rxlist.Sort();
+                txlist.Sort();
+            }
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Threading;
 using Xunit;
 
 namespace wsprlinux.Tests
@@ -19,6 +20,13 @@ namespace wsprlinux.Tests
                 webthread web = new webthread();
                 web.update = true;
                 Stub.WaitFor(() => web.newdata);
+                // A refresh leaves the lists alone while the window copies them.
+                lock (info.listlock)
+                {
+                    web.update = true;
+                    Thread.Sleep(300);
+                    Assert.Equal(4, web.getRxData().Count);
+                }
                 web.Stop();
 
                 // Oldest first; the friend's oldest spot is the last row of its page.
