@@ -148,6 +148,8 @@ namespace wsprlinux
                 Stream strm = wc.OpenRead(tmpurl);
                 StreamReader stReader = new StreamReader(strm, Encoding.UTF8, true);
                 String str = stReader.ReadToEnd();
+                stReader.Close();
+                wc.Dispose();
                 // Everything before the first data row is dropped. A page without one counts as a
                 // failed poll. A row marker is appended so that the last row is closed too.
                 int start = str.IndexOf("<tr id=\"evenrow\"><td align=left>&nbsp;", 0);
