@@ -326,6 +326,8 @@ namespace wsprlinux
             {
                 txbuf.Dequeue();
                 txto = 0;
+                // A second confirmation of the same frame must not take the next, unsent one.
+                lastcmd = 0;
             }
 
         }

@@ -58,6 +58,22 @@ namespace wsprlinux.Tests
                 modem.WriteSerial();
                 Stub.WaitFor(() => Received(stub) == 2);
                 Assert.False(modem.IsReady());
+
+                // Both sendings are confirmed before the next frame goes out: the second confirmation
+                // leaves that frame queued.
+                modem.WriteSerialFrame(settings);
+                int confirmations = 0;
+                Stub.WaitFor(() =>
+                {
+                    string line = modem.ReadSerial();
+                    if (line != null && line.StartsWith("S"))
+                    {
+                        modem.CheckConfirmation(line);
+                        confirmations++;
+                    }
+                    return confirmations == 2;
+                });
+                Assert.False(modem.IsReady());
             }
         }
     }
