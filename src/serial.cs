@@ -122,10 +122,10 @@ namespace wsprlinux
                 }
                 by = sp.BytesToRead;
 
-                if (by == 0)
-                    return null;
-
-                String str = sp.ReadLine();
+                // ReadLine throws rather than returning null, so no waiting byte counts as no data.
+                String str = null;
+                if (by != 0)
+                    str = sp.ReadLine();
                 if (str == null)
                 {
                     if (firsttick == true)
@@ -147,6 +147,11 @@ namespace wsprlinux
                 }
                 oldtick = DateTime.Now.Ticks;
                 return str;
+            }
+            catch (IOException)
+            {
+                info.modemportopen = false;
+                openstatus = 0;
             }
             catch
             { }

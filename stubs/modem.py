@@ -6,11 +6,14 @@
 Opens a pseudo-terminal in raw mode and links its terminal side at LINK, so that the program finds
 it as a USB serial port. Reads the program's frames (bytes 78 122 231 69, a length byte, the payload,
 the payload's CRC-32 low byte first), drops and reports a frame whose CRC is wrong, answers a C frame
-with the line "#WSPRMODEM" and confirms every other frame with a line that repeats its payload.
+with the line "#WSPRMODEM" and confirms every other frame with a line that repeats its payload. After
+each second without a frame it says "#WSPRMODEM" again, as the program lets a modem go that has said
+nothing for five seconds.
 Mono needs stubs/ptylines.so preloaded to open a pseudo-terminal as a serial port.
 """
 import os
 import pty
+import select
 import signal
 import sys
 import tty
@@ -46,6 +49,9 @@ def main():
     buf = b""
     try:
         while True:
+            if not select.select([master], [], [], 1)[0]:
+                os.write(master, b"#WSPRMODEM\n")
+                continue
             found, buf = frames(buf + os.read(master, 1024))
             for payload, crc in found:
                 text = payload.decode("ascii", "replace")

@@ -76,5 +76,22 @@ namespace wsprlinux.Tests
                 Assert.False(modem.IsReady());
             }
         }
+
+        [Fact]
+        public void ASilentOrUnpluggedModemIsSearchedAgain()
+        {
+            using (Stub stub = new Stub("modem.py /dev/ttyUSB9"))
+            {
+                serial modem = Connect();
+                // A modem that hangs says nothing: after five seconds the port is let go.
+                stub.Signal("STOP");
+                Stub.WaitFor(() => { modem.ReadSerial(); return !info.modemportopen; });
+                stub.Signal("CONT");
+                Stub.WaitFor(() => modem.Open());
+                stub.Dispose();
+                modem.ReadSerial();
+                Assert.False(info.modemportopen);
+            }
+        }
     }
 }

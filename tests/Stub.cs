@@ -59,10 +59,18 @@ namespace wsprlinux.Tests
             Assert.True(done());
         }
 
+        public void Signal(string name)
+        {
+            Process.Start("kill", "-" + name + " " + process.Id).WaitForExit();
+        }
+
         public void Dispose()
         {
-            // SIGTERM lets the modem stand-in remove its link.
-            Process.Start("kill", process.Id.ToString()).WaitForExit();
+            // SIGTERM lets the modem stand-in remove its link; SIGCONT wakes a stopped one to do so.
+            if (process.HasExited)
+                return;
+            Signal("TERM");
+            Signal("CONT");
             process.WaitForExit();
         }
     }
