@@ -90,6 +90,8 @@ namespace wsprlinux
                         {
                             info.modemportopen = true;
                             openstatus = 0; waittime = 0;
+                            // The five seconds without data count from here, not from a line of an earlier link.
+                            firsttick = true;
                             wasopen = true;
                             WriteSerialFrameInit("A");
                             return true;
