@@ -7,15 +7,17 @@ Opens a pseudo-terminal in raw mode and links its terminal side at LINK, so that
 it as a USB serial port. Reads the program's frames (bytes 78 122 231 69, a length byte, the payload,
 the payload's CRC-32 low byte first), drops and reports a frame whose CRC is wrong, answers a C frame
 with the line "#WSPRMODEM" and confirms every other frame with a line that repeats its payload. After
-each second without a frame it says "#WSPRMODEM" again, as the program lets a modem go that has said
-nothing for five seconds.
+each second without a frame it says "#WSPRMODEM" again, once the last line is read, as the program
+lets a modem go that has said nothing for five seconds.
 Mono needs stubs/ptylines.so preloaded to open a pseudo-terminal as a serial port.
 """
+import fcntl
 import os
 import pty
 import select
 import signal
 import sys
+import termios
 import tty
 import zlib
 
@@ -50,7 +52,9 @@ def main():
     try:
         while True:
             if not select.select([master], [], [], 1)[0]:
-                os.write(master, b"#WSPRMODEM\n")
+                # Only once the last line is read, so that none pile up while no program listens.
+                if not int.from_bytes(fcntl.ioctl(slave, termios.FIONREAD, bytes(4)), sys.byteorder):
+                    os.write(master, b"#WSPRMODEM\n")
                 continue
             found, buf = frames(buf + os.read(master, 1024))
             for payload, crc in found:
