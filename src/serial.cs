@@ -23,8 +23,7 @@ namespace wsprlinux
             if (info.modemportopen)
                 return true;
 
-            bool opened = OpenSerial();
-            return opened;
+            return OpenSerial();
         }
 
         //////////////////////////////////////////////
@@ -63,8 +62,7 @@ namespace wsprlinux
                     try
                     {
                         sp.Open();
-                        String buf = "C";
-                        WriteSerialFrameInit(buf);
+                        WriteSerialFrameInit("C");
                         Thread.Sleep(250);
                         openstatus = 1;
                         waittime = 0;
@@ -219,12 +217,12 @@ namespace wsprlinux
         /// </summary>
         public void WriteSerialFrameInit(byte[] b, int len)
         {
-            byte[] buf = new byte[(len + 9)];
+            byte[] buf = new byte[len + 9];
 
-            buf[0] = (byte)78;
-            buf[1] = (byte)122;
-            buf[2] = (byte)231;
-            buf[3] = (byte)69;
+            buf[0] = 78;
+            buf[1] = 122;
+            buf[2] = 231;
+            buf[3] = 69;
             buf[4] = (byte)len;
 
             int i;
@@ -252,12 +250,12 @@ namespace wsprlinux
         }
         public void WriteSerialFrame(byte[] b, int len)
         {
-            byte[] buf = new byte[(len + 9)];
+            byte[] buf = new byte[len + 9];
 
-            buf[0] = (byte)78;
-            buf[1] = (byte)122;
-            buf[2] = (byte)231;
-            buf[3] = (byte)69;
+            buf[0] = 78;
+            buf[1] = 122;
+            buf[2] = 231;
+            buf[3] = 69;
             buf[4] = (byte)len;
 
             int i;
