@@ -325,9 +325,9 @@ namespace wsprlinux
         /// </summary>
         public void CheckConfirmation(string s)
         {
-            byte @sbyte = Convert.ToByte(s[0]);
+            byte replybyte = Convert.ToByte(s[0]);
 
-            if (@sbyte == lastcmd)
+            if (replybyte == lastcmd)
             {
                 txbuf.Dequeue();
                 txto = 0;
