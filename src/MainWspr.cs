@@ -309,7 +309,7 @@ namespace wsprlinux
         }
 
         /// <summary>
-        /// Counts only rows from the last 6 hours. "my" figures use the own fields and "ur" figures
+        /// Counts only rows from the last maxtime hours. "my" figures use the own fields and "ur" figures
         /// use the f_ fields. Spots counts rows; CallsNum counts distinct counterparts. rxlist is
         /// sorted, so firsttime and lasttime become the oldest and newest counted rows.
         /// </summary>
@@ -328,7 +328,7 @@ namespace wsprlinux
             urTXcalls.Clear();
             foreach (CallListEntry lce in rxlist)
             {
-                if (checktime(lce.time, nowtime, 6))
+                if (checktime(lce.time, nowtime, maxtime))
                 {
                     if (firsttime == "")
                         firsttime = lce.time;
@@ -356,7 +356,7 @@ namespace wsprlinux
             }
             foreach (CallListEntry lce in txlist)
             {
-                if (checktime(lce.time, nowtime, 6))
+                if (checktime(lce.time, nowtime, maxtime))
                 {
                     if (lce.call == info.mycall)
                     {
